@@ -10,7 +10,7 @@ public class CarUserController : VehicleInputController
 {
 
     private Car car;
-    private CarData carData;
+    private MammothTankCarData carData;
     public GUITexture shootTexture;
     public GUITexture UPTexture;
     public GUITexture DownTexture;

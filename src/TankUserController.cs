@@ -7,7 +7,7 @@ using UnityEngine;
 public class TankUserController : VehicleInputController
 {
 	private Tank tank;
-	private TankData tankData;
+	private MammothTankData tankData;
 	public GUITexture shootTexture;
 	public GUITexture UPTexture;
 	public GUITexture DownTexture;

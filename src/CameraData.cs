@@ -1,0 +1,5 @@
+[System.Serializable]
+public class CameraData
+{
+	public float shakeIntensity;
+}

@@ -1,0 +1,4 @@
+public static class Data
+{
+	public static bool pause;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HitData
+{
+	public GameObject gameObject;
+}

@@ -1,0 +1,4 @@
+public static class Scripts
+{
+	public static AudioManager audioManager = new AudioManager ();
+}

@@ -1,0 +1,7 @@
+public static class VehicleManager
+{
+	/// <summary>
+	/// The user layer that vehicles are on.
+	/// </summary>
+	public static int vehicleLayer = 8;
+}
