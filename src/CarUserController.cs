@@ -96,6 +96,8 @@ public class CarUserController : VehicleInputController
             // Lerp clamps t to 1, so at 60 fps t is about 0.83 and steering nearly resets each
             // frame unless a pad is held.
             steerInput = Mathf.Lerp(steerInput, 0, Time.deltaTime * 50);
+            // Throttle lasts only while a touch is on the up or down pad, wherever the finger lifts.
+            motorInput = 0;
 
 
             for (int i = 0; i < Input.touchCount; i++)
@@ -112,8 +114,8 @@ public class CarUserController : VehicleInputController
 
                 }
 
-                // Throttle is zeroed only when a touch ends over the up or down pad. Steering
-                // needs no release branch because of the decay above.
+                // A touch ending over the up or down pad zeroes throttle at once. Steering needs
+                // no release branch because of the decay above.
                 if (Input.GetTouch(i).phase == TouchPhase.Ended)
                 {
 

@@ -80,6 +80,8 @@ public class TankUserController : VehicleInputController
 			// Lerp clamps t to 1, so at 50 fps or slower steering resets fully each frame; at 60
 			// fps t is about 0.83. Holding left or right re-applies it.
 			steerInput = Mathf.Lerp(steerInput, 0, Time.deltaTime * 50);
+			// Throttle lasts only while a touch is on the up or down pad, wherever the finger lifts.
+			motorInput = 0;
 			
 			for(var i=0;  i < Input.touchCount; i++)
 			{

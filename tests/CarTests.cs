@@ -27,6 +27,11 @@ public class CarTests : SceneTest
 		Assert.True (input.motorInput > 0.8f);
 		Host.Frame ();
 		Assert.Equal (0, input.motorInput);
+		Host.Touch (0, TouchPhase.Began, 150, 140);
+		Host.Frame ();
+		Host.Touch (0, TouchPhase.Ended, 500, 140);
+		Host.Frame ();
+		Assert.Equal (0, input.motorInput);
 		Tap (150, 30);
 		Assert.True (input.motorInput < -0.8f);
 		Tap (240, 85);

@@ -35,6 +35,9 @@ public class TankTests : SceneTest
 		Frames (2);
 		Assert.True (input.motorInput > 0.8f);
 		Assert.True (input.steerInput < -0.8f);
+		Host.Touch (0, TouchPhase.Ended, 500, 140);
+		Host.Frame ();
+		Assert.Equal (0, input.motorInput);
 	}
 
 	[Fact]
