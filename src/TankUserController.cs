@@ -347,6 +347,9 @@ public class TankUserController : VehicleInputController
 	
 	private void JoystickRotation()
 	{
+		// Only a drag this frame in the upper half turns the turret.
+		rightVerticalInput = 0;
+		rightHorizontalInput = 0;
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			int fingerValue = 0;

@@ -52,6 +52,11 @@ public class TankTests : SceneTest
 		Assert.True (data.aimingSound.isPlaying);
 		Host.Frame ();
 		Assert.False (data.aimingSound.isPlaying);
+		Host.Touch (0, TouchPhase.Moved, 640, 400, 20, 0);
+		Host.Frame ();
+		Host.Touch (0, TouchPhase.Moved, 660, 100, 20, -300);
+		Frames (3);
+		Assert.Equal (20, Turret (), 3);
 	}
 
 	[Fact]
