@@ -190,8 +190,8 @@ public class CarUserController : VehicleInputController
 
 
 
-        // Runs whatever the pref and touch phase. Each frame a touch is on the button schedules
-        // another reset, so drift clears about 0.3 s after the last hit.
+        // Runs whatever the pref and touch phase. Each frame a touch is on the button moves the
+        // reset on, so drift holds while touched and clears about 0.3 s after the last hit.
         for (int i = 0; i < Input.touchCount; i++)
         {
 
@@ -199,6 +199,7 @@ public class CarUserController : VehicleInputController
             {
 
                 drift = true;
+                CancelInvoke("Drift_False");
                 Invoke("Drift_False", 0.3f);
 
             }

@@ -150,8 +150,9 @@ public class TankUserController : VehicleInputController
 			if (shootTexture.HitTest (  Input.GetTouch (i).position))
 			{
 				primaryFire = true;
-				// Each frame a touch stays on the button schedules another clear, so a tap holds
-				// fire for about 0.3 s.
+				// Each frame a touch stays on the button moves the clear on, so fire holds while
+				// touched and a tap holds it for about 0.3 s.
+				CancelInvoke("FireFalse");
 				Invoke("FireFalse", 0.3f);
 			}
 		}

@@ -47,6 +47,11 @@ namespace UnityEngine
 			Host.invokes.Add ((this, methodName, Time.time + time));
 		}
 
+		public void CancelInvoke (string methodName)
+		{
+			Host.invokes.RemoveAll (i => i.target == this && i.method == methodName);
+		}
+
 		// Runs to the first yield now; a yielded WWW holds it until the request is done.
 		public void StartCoroutine (IEnumerator routine)
 		{

@@ -45,6 +45,9 @@ public class CarTests : SceneTest
 		Assert.True (input.drift);
 		Frames (5);
 		Assert.False (input.drift);
+		Host.Touch (0, TouchPhase.Began, 940, 40);
+		Frames (30);
+		Assert.True (input.drift);
 	}
 
 	[Fact]

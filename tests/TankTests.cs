@@ -120,7 +120,7 @@ public class TankTests : SceneTest
 	}
 
 	[Fact]
-	public void ShootPadFiresOnTheFrameAfterTheTouch ()
+	public void ShootPadFiresOnTheFrameAfterTheTouchAndEveryRofWhileHeld ()
 	{
 		Enter ();
 		Host.Touch (0, TouchPhase.Began, 940, 40);
@@ -128,6 +128,8 @@ public class TankTests : SceneTest
 		Assert.Equal (0, Shots ());
 		Host.Frame ();
 		Assert.Equal (1, Shots ());
+		Frames (70);
+		Assert.Equal (3, Shots ());
 	}
 
 	[Fact]
