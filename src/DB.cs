@@ -84,9 +84,13 @@ public class DB : MonoBehaviour {
 			dataString = www.text; // 2.5 Save the output of result
 			
 			
-			// Fewer than five fields throws IndexOutOfRangeException before any later key is
-			// written.
+			// A reply without five known network indexes stores nothing, so the values kept stay
+			// readable.
 			string[] splitDataString = dataString.Split(',');
+			int index;
+			for (int i = 0; i < 5; i++)
+				if (splitDataString.Length < 5 || !int.TryParse(splitDataString[i], out index) || index < 0 || index >= AdNetworks.Length)
+					yield break;
 
 			// 3. Store ad placement data in preferences
 			PlayerPrefs.SetString("onLoad", splitDataString[onLoadPlace]);
@@ -97,8 +101,6 @@ public class DB : MonoBehaviour {
 
 			Debug.Log ("Connection Successful!");
 			Debug.Log("Received data = " + www.text); // 3 Show Results
-			// int.Parse throws on non-numeric fields, and indexes of 9 or more fall outside
-			// AdNetworks.
 			Debug.Log ("On Launch = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onLoad")))]);
 			Debug.Log ("On Pause = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onPause")))]);
 			Debug.Log ("On Game Over = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onGameOver")))]);
