@@ -73,26 +73,22 @@ public class DB : MonoBehaviour {
 	/// </summary>
 	IEnumerator WaitForRequest(WWW www)
 	{
-		yield return www; // 1 Wait until stream exists
+		yield return www; // Wait until stream exists
 		
 
 
-		if (www.error == null) // 2 Check for errors
+		if (www.error == null)
 		{
-			string dataString = string.Empty;
-			
-			dataString = www.text; // 2.5 Save the output of result
-			
 			
 			// A reply without five known network indexes stores nothing, so the values kept stay
 			// readable.
-			string[] splitDataString = dataString.Split(',');
+			string[] splitDataString = www.text.Split(',');
 			int index;
 			for (int i = 0; i < 5; i++)
 				if (splitDataString.Length < 5 || !int.TryParse(splitDataString[i], out index) || index < 0 || index >= AdNetworks.Length)
 					yield break;
 
-			// 3. Store ad placement data in preferences
+			// Store ad placement data in preferences
 			PlayerPrefs.SetString("onLoad", splitDataString[onLoadPlace]);
 			PlayerPrefs.SetString("onPause", splitDataString[onPausePlace]);
 			PlayerPrefs.SetString("onGameOver", splitDataString[onGameOverPlace]);
@@ -100,15 +96,15 @@ public class DB : MonoBehaviour {
 			PlayerPrefs.SetString("onRewardVideo", splitDataString[onRewardVideoPlace]);					
 
 			Debug.Log ("Connection Successful!");
-			Debug.Log("Received data = " + www.text); // 3 Show Results
-			Debug.Log ("On Launch = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onLoad")))]);
-			Debug.Log ("On Pause = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onPause")))]);
-			Debug.Log ("On Game Over = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onGameOver")))]);
-			Debug.Log ("On Level Clear = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onLevelClear")))]);
-			Debug.Log ("Reward Video = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onRewardVideo")))]);
+			Debug.Log("Received data = " + www.text);
+			Debug.Log ("On Launch = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onLoad"))]);
+			Debug.Log ("On Pause = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onPause"))]);
+			Debug.Log ("On Game Over = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onGameOver"))]);
+			Debug.Log ("On Level Clear = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onLevelClear"))]);
+			Debug.Log ("Reward Video = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onRewardVideo"))]);
 		}
 		
-		else // 2 Check for errors
+		else
 		{
 			// On failure stored values are kept; defaults fill only keys never written.
 			if(!keyExists("onLoad"))
@@ -123,12 +119,12 @@ public class DB : MonoBehaviour {
 				PlayerPrefs.SetString("onRewardVideo", DefaultReward.ToString());
 			
 			Debug.Log ("Connection Failed!");
-			Debug.Log("WWW Error: "+ www.error); // 2.5 Show errors
-			Debug.Log ("On Launch = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onLoad")))]);
-			Debug.Log ("On Pause = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onPause")))]);
-			Debug.Log ("On Game Over = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onGameOver")))]);
-			Debug.Log ("On Level Clear = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onLevelClear")))]);
-			Debug.Log ("Reward Video = " + AdNetworks[(int.Parse(PlayerPrefs.GetString("onRewardVideo")))]);
+			Debug.Log("WWW Error: "+ www.error);
+			Debug.Log ("On Launch = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onLoad"))]);
+			Debug.Log ("On Pause = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onPause"))]);
+			Debug.Log ("On Game Over = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onGameOver"))]);
+			Debug.Log ("On Level Clear = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onLevelClear"))]);
+			Debug.Log ("Reward Video = " + AdNetworks[int.Parse(PlayerPrefs.GetString("onRewardVideo"))]);
 		}
 	}
 	
