@@ -21,7 +21,7 @@ public class InitializeSDK : MonoBehaviour {
 		}
 		else
 		{
-			Debug.Log(string.Format("Platform not supported for Unity ADs"));
+			Debug.Log("Platform not supported for Unity ADs");
 		}
 	}
 
