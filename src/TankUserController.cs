@@ -211,7 +211,7 @@ public class TankUserController : VehicleInputController
 			verAxis = Input.GetAxis ("Vertical");
 			horAxisAsBool = Input.GetButton ("Horizontal");
 			verAxisAsBool = Input.GetButton ("Vertical");
-			primaryFire = (Input.GetButton ("Fire1") || Input.GetAxis ("Fire1 Joystick Trigger") > 0) ? true : false;
+			primaryFire = Input.GetButton ("Fire1") || Input.GetAxis ("Fire1 Joystick Trigger") > 0;
 			use = Input.GetButtonDown ("Use");
 			
 			if (horAxis != 0 || verAxis != 0)
@@ -369,16 +369,12 @@ public class TankUserController : VehicleInputController
 			{
 				if (Input.GetTouch (i).position.y  > Screen.height / 2 && int.TryParse (rightFingerID, out fingerValue))
 				{
-					if (Input.GetTouch (i).fingerId == int.Parse (rightFingerID))
+					if (Input.GetTouch (i).fingerId == fingerValue)
 					{
-						float curVertical =  0;
 						// Lerping from 0 with t = deltaTime × 30 keeps half the delta at 60 fps,
 						// so a 10 px drag turns the turret 5 degrees.
-						curVertical = Mathf.Lerp(curVertical*2, Input.GetTouch(i).deltaPosition.y, Time.deltaTime * 30);
-						float curHorizontal = 0;
-						curHorizontal = Mathf.Lerp(curHorizontal*2, Input.GetTouch(i).deltaPosition.x, Time.deltaTime * 30);
-						rightVerticalInput = 1 * curVertical;
-						rightHorizontalInput = 1 * curHorizontal;
+						rightVerticalInput = Mathf.Lerp(0, Input.GetTouch(i).deltaPosition.y, Time.deltaTime * 30);
+						rightHorizontalInput = Mathf.Lerp(0, Input.GetTouch(i).deltaPosition.x, Time.deltaTime * 30);
 					}
 					
 				}
@@ -388,7 +384,7 @@ public class TankUserController : VehicleInputController
 				
 				if (int.TryParse (rightFingerID, out fingerValue))
 				{
-					if (Input.GetTouch (i).fingerId == int.Parse (rightFingerID) && rightFingerID != string.Empty)
+					if (Input.GetTouch (i).fingerId == fingerValue && rightFingerID != string.Empty)
 					{
 						rightVerticalInput = 0;
 						rightHorizontalInput = 0;
