@@ -45,20 +45,20 @@ public class CarUserController : VehicleInputController
 
             // With transform position and scale at zero, a GUITexture's pixelInset alone sets its
             // screen rect in pixels, which Update relies on.
-            shootTexture.transform.position = new Vector3(0, 0, 0);
-            shootTexture.transform.localScale = new Vector3(0, 0, 0);
+            shootTexture.transform.position = Vector3.zero;
+            shootTexture.transform.localScale = Vector3.zero;
 
-            UPTexture.transform.position = new Vector3(0, 0, 0);
-            UPTexture.transform.localScale = new Vector3(0, 0, 0);
+            UPTexture.transform.position = Vector3.zero;
+            UPTexture.transform.localScale = Vector3.zero;
 
-            DownTexture.transform.position = new Vector3(0, 0, 0);
-            DownTexture.transform.localScale = new Vector3(0, 0, 0);
+            DownTexture.transform.position = Vector3.zero;
+            DownTexture.transform.localScale = Vector3.zero;
 
-            LeftTexture.transform.position = new Vector3(0, 0, 0);
-            LeftTexture.transform.localScale = new Vector3(0, 0, 0);
+            LeftTexture.transform.position = Vector3.zero;
+            LeftTexture.transform.localScale = Vector3.zero;
 
-            RightTexture.transform.position = new Vector3(0, 0, 0);
-            RightTexture.transform.localScale = new Vector3(0, 0, 0);
+            RightTexture.transform.position = Vector3.zero;
+            RightTexture.transform.localScale = Vector3.zero;
 
 
         }

@@ -39,20 +39,20 @@ public class TankUserController : VehicleInputController
 		{
 			// With position and scale at zero, the pixelInset set in Update alone gives each
 			// button's screen rectangle in pixels from the lower-left corner.
-			shootTexture.transform.position = new Vector3(0,0,0);  
-			shootTexture.transform.localScale = new Vector3(0,0,0);
+			shootTexture.transform.position = Vector3.zero;  
+			shootTexture.transform.localScale = Vector3.zero;
 			
-			UPTexture.transform.position = new Vector3(0,0,0);  
-			UPTexture.transform.localScale = new Vector3(0,0,0);
+			UPTexture.transform.position = Vector3.zero;  
+			UPTexture.transform.localScale = Vector3.zero;
 			
-			DownTexture.transform.position = new Vector3(0,0,0);  
-			DownTexture.transform.localScale = new Vector3(0,0,0);
+			DownTexture.transform.position = Vector3.zero;  
+			DownTexture.transform.localScale = Vector3.zero;
 			
-			LeftTexture.transform.position = new Vector3(0,0,0);  
-			LeftTexture.transform.localScale = new Vector3(0,0,0);
+			LeftTexture.transform.position = Vector3.zero;  
+			LeftTexture.transform.localScale = Vector3.zero;
 			
-			RightTexture.transform.position = new Vector3(0,0,0);  
-			RightTexture.transform.localScale = new Vector3(0,0,0);
+			RightTexture.transform.position = Vector3.zero;  
+			RightTexture.transform.localScale = Vector3.zero;
 		}
 		
 		
